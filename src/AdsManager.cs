@@ -164,7 +164,7 @@ public class AdsManager : MonoBehaviour
                 if (timer > interstitialTime)
                 {
                     timer = 0;
-                    ShowInterstitial();
+                    ShowInterestial();
                 }
                 else
                 {
@@ -176,7 +176,7 @@ public class AdsManager : MonoBehaviour
             if (MApplication.instance.pause && !interstitialShownInPause)
             {
                 interstitialShownInPause = true;
-                ShowInterstitial();
+                ShowInterestial();
             }
 
             if (!MApplication.instance.pause)
@@ -193,7 +193,7 @@ public class AdsManager : MonoBehaviour
             // Scene names must match exactly.
             if (Application.loadedLevelName == "Settings" || Application.loadedLevelName == "Levels")
             {
-                ShowInterstitial();
+                ShowInterestial();
             }
 		}
     }
