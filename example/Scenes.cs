@@ -19,7 +19,7 @@ public static class Scenes
 	{
 		Make("Main Camera", null, new Vector3(0, 5, -10)).AddComponent<Camera>();
 		GameObject cat = Make("cat", null, Vector3.zero);
-		cat.AddComponent<AudioSource>();
+		cat.AddComponent<AudioSource>().volume = 0.8f;
 		cat.AddComponent<SetAudioVol>();
 		cat.AddComponent<MenuCatScene>();
 		GameObject gun = Make("gun", cat.transform, new Vector3(0, 1, 0));
