@@ -83,7 +83,7 @@ public class AdsManager : MonoBehaviour
 
     private void EnableAdMob()
     {
-        if (useAdMob)
+        if (useAdMob && !AdMobEnabled)
         {
             RequestBanner();
             AdMobEnabled = true;
@@ -138,7 +138,7 @@ public class AdsManager : MonoBehaviour
         {
             EnableAdbuddiz();
         }
-        if (useAdMob)
+        if (useAdMob && adsEnabled)
         {
             EnableAdMob();
             
@@ -149,8 +149,8 @@ public class AdsManager : MonoBehaviour
     {
         if (adsEnabled)
         {
-            // One interstitial request at a time. ShowInterestial clears the flag, so the next
-            // Update requests a fresh ad.
+            // One interstitial request at a time. Showing it clears the flag, so the next Update
+            // requests a fresh ad.
             if (useAdMob && !interstitialRequested)
             {
                 RequestInterstitial();
@@ -164,7 +164,7 @@ public class AdsManager : MonoBehaviour
                 if (timer > interstitialTime)
                 {
                     timer = 0;
-                    ShowInterestial();
+                    ShowInterstitial();
                 }
                 else
                 {
@@ -176,7 +176,7 @@ public class AdsManager : MonoBehaviour
             if (MApplication.instance.pause && !interstitialShownInPause)
             {
                 interstitialShownInPause = true;
-                ShowInterestial();
+                ShowInterstitial();
             }
 
             if (!MApplication.instance.pause)
@@ -193,7 +193,7 @@ public class AdsManager : MonoBehaviour
             // Scene names must match exactly.
             if (Application.loadedLevelName == "Settings" || Application.loadedLevelName == "Levels")
             {
-                ShowInterestial();
+                ShowInterstitial();
             }
 		}
     }
@@ -237,6 +237,10 @@ public class AdsManager : MonoBehaviour
     {
         // Create an interstitial.
         string id = InterstitialAndroidID;
+        if (interstitial != null)
+        {
+            interstitial.Destroy();
+        }
         interstitial = new InterstitialAd(id);
             // Register for ad events.
         interstitial.AdLoaded += HandleInterstitialLoaded;
@@ -269,6 +273,7 @@ public class AdsManager : MonoBehaviour
         if (interstitial != null && interstitial.IsLoaded())
         {
             interstitial.Show();
+            interstitialRequested = false;
         }
         else
         {

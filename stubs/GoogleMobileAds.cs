@@ -76,6 +76,12 @@ namespace GoogleMobileAds.Api
 
 		public bool IsLoaded() { return loaded; }
 
+		public void Destroy()
+		{
+			loaded = false;
+			Console.WriteLine(what + " destroyed");
+		}
+
 		public void Show()
 		{
 			loaded = false;

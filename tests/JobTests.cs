@@ -272,7 +272,7 @@ public class JobTests
 			Program.Do("load menu");
 			Engine.Run(0.1f);
 		});
-		Assert.Contains("AdMob banner admob-banner-id at the Bottom loaded", log);
+		Assert.Equal(1, Count(log, "AdMob banner admob-banner-id at the Bottom loaded"));
 		Assert.Equal(3, Count(log, "AdMob interstitial admob-interstitial-id shown"));
 		Assert.Single(Object.FindObjectsOfType<AdsManager>());
 	}
@@ -303,7 +303,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void InTheEditorAdsAreOffAndTheBannerIsTakenDown()
+	public void AdsAreOffInTheEditorAndWithoutShowAds()
 	{
 		Engine.Reset();
 		Application.isEditor = true;
@@ -312,5 +312,17 @@ public class JobTests
 		Assert.False(AdsManager.Instance.AdsEnabled);
 		Assert.False(AdsManager.Instance.enabled);
 		Assert.Contains("banner admob-banner-id at the Bottom taken down", log);
+
+		// With showAds off, no banner is requested.
+		Engine.Reset();
+		GameObject ads = new GameObject("ads");
+		ads.SetActive(false);
+		ads.AddComponent<AdsManager>().showAds = false;
+		log = Output(() =>
+		{
+			ads.SetActive(true);
+			Engine.Run(0.02f);
+		});
+		Assert.DoesNotContain("banner", log);
 	}
 }
