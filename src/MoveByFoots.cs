@@ -50,11 +50,11 @@ public class MoveByFoots : MonoBehaviour {
                 if ((foots[i].position - prev_pos[i]).sqrMagnitude > speed.sqrMagnitude)
                 {
                     speed = foots[i].position - prev_pos[i];
-                    // Example: a planted foot that slid 0.1 right moves the body 0.1 left.
-                    transform.position -= speed;
                 }
             }
         }
+        // Example: a planted foot that slid 0.1 right moves the body 0.1 left.
+        transform.position -= speed;
         for (int i = 0; i < foots.Length; i++)
         {
             prev_pos[i] = foots[i].position;

@@ -217,6 +217,11 @@ public class JobTests
 		unit.GetComponent<MoveByFoots>().foots[0].localPosition += new Vector3(0.1f, 0, 0);
 		Engine.Run(0.02f);
 		Assert.Equal(-10.1f, unit.transform.position.x, 3);
+		// With two planted feet the larger slide alone counts.
+		unit.GetComponent<MoveByFoots>().foots[0].localPosition += new Vector3(0.2f, 0, 0);
+		unit.GetComponent<MoveByFoots>().foots[1].localPosition += new Vector3(0.3f, 0, 0);
+		Engine.Run(0.02f);
+		Assert.Equal(-10.4f, unit.transform.position.x, 3);
 		unit.GetComponent<Rigidbody>().velocity = new Vector3(4, 0, 0);
 		Engine.Run(0.02f);
 		Assert.Equal(2, unit.GetComponent<Animator>().speed);
