@@ -26,6 +26,7 @@ public class AngryBatton : MonoBehaviour {
 	void Update () {
         if (target == null)
         {
+            pressed = false;
             this.gameObject.SetActive(false);
             return;
         }
