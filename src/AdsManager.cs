@@ -220,8 +220,7 @@ public class AdsManager : MonoBehaviour
     private void RequestBanner()
     {
         // Create a smart banner at the bottom of the screen.
-        string id = BannerAndroidID;
-        bannerView = new BannerView(id, AdSize.SmartBanner, AdPosition.Bottom);
+        bannerView = new BannerView(BannerAndroidID, AdSize.SmartBanner, AdPosition.Bottom);
         // Register for ad events.
         bannerView.AdLoaded += HandleAdLoaded;
         bannerView.AdFailedToLoad += HandleAdFailedToLoad;
@@ -235,13 +234,12 @@ public class AdsManager : MonoBehaviour
 
     private void RequestInterstitial()
     {
-        // Create an interstitial.
-        string id = InterstitialAndroidID;
         if (interstitial != null)
         {
             interstitial.Destroy();
         }
-        interstitial = new InterstitialAd(id);
+        // Create an interstitial.
+        interstitial = new InterstitialAd(InterstitialAndroidID);
             // Register for ad events.
         interstitial.AdLoaded += HandleInterstitialLoaded;
         interstitial.AdFailedToLoad += HandleInterstitialFailedToLoad;
