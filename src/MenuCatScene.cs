@@ -7,18 +7,18 @@ public class MenuCatScene : MonoBehaviour {
         Time.timeScale = 1;
         timer = 0;
         print("MENU   " + Random.value);
-        vist = false;
+        fired = false;
         audio.Play();
 	}
 	
-    private bool vist;
+    private bool fired;
     private float timer;
 	void FixedUpdate () {
         timer += Time.fixedDeltaTime;
         // Fires a single full-power shot one second after the scene starts.
-        if (!vist && (timer > 1))
+        if (!fired && (timer > 1))
         {
-            vist = true;
+            fired = true;
             GetComponentInChildren<Gun>().Shoot(1);
         }
 	}
