@@ -6,10 +6,10 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test for each job of ../shared/JOBS.md, then the rules that they rest on, played through the
+/// One test for each thing that the game does, then the rules that they rest on, played through the
 /// scenes and the actions of the example.
 /// </summary>
-public class JobTests
+public class GameTests
 {
 	static void Load(string scene)
 	{
